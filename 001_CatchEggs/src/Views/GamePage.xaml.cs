@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Navigation;
 using Microsoft.Phone.Controls;
 using System.Windows.Input;
-using System.Windows.Resources;
 using CatchEggs.Logic;
 using System.Windows.Threading;
 using CatchEggsClassicModel;
@@ -78,9 +77,10 @@ namespace CatchEggs.Views
             // Interval comes from the level so a restored game keeps its speed.
             gameTimer.Interval = GameTimerIntervalProvider.GetTimespan(_gameMaster.GameState.Level);
             btnResume.Visibility = System.Windows.Visibility.Collapsed;
+            // Started before the step, so a step that ends or pauses the game stops it.
+            gameTimer.Start();
             // Runs one step at once so the first frame does not wait a full interval.
             gameTimer_Tick(null, null);
-            gameTimer.Start();
         }
 
         void gameTimer_Tick(object sender, EventArgs e)
