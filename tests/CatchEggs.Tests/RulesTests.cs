@@ -86,7 +86,9 @@ namespace CatchEggs.Tests
         [Fact]
         public void RepositoryCreatesTheDatabaseOnceThenStoresOrdersAndDeletesResults()
         {
-            File.Delete(Path.Combine(AppContext.BaseDirectory, "IsolatedStore", "SampleDB.sdf"));
+            string database = Path.Combine(AppContext.BaseDirectory, "IsolatedStore", "SampleDB.sdf");
+            if (File.Exists(database))
+                File.Delete(database);
 
             StatisticsRepository repo = new StatisticsRepository();
             FakeEntry seed = repo.DB.Fakes.Single();
