@@ -36,10 +36,6 @@ namespace System.Windows
 
     public struct Thickness
     {
-        public Thickness(double uniformLength) : this(uniformLength, uniformLength, uniformLength, uniformLength)
-        {
-        }
-
         public Thickness(double left, double top, double right, double bottom)
         {
             Left = left;

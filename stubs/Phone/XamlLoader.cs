@@ -20,7 +20,7 @@ namespace System.Windows
         private const string ClrNamespace = "clr-namespace:";
 
         /// <summary>
-        /// Reads the XAML that a "/Assembly;component/path" URI names, or null when there is none.
+        /// Reads the XAML embedded in the assembly under that path, or null when there is none.
         /// </summary>
         internal static XElement Read(Assembly assembly, string path)
         {
@@ -130,9 +130,7 @@ namespace System.Windows
             if (type == typeof(Thickness))
             {
                 double[] v = value.Split(',').Select(s => double.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-                return v.Length == 1 ? new Thickness(v[0])
-                    : v.Length == 2 ? new Thickness(v[0], v[1], v[0], v[1])
-                    : new Thickness(v[0], v[1], v[2], v[3]);
+                return new Thickness(v[0], v[1], v[2], v[3]);
             }
             if (type == typeof(ImageSource))
                 return new BitmapImage(new Uri(value, UriKind.RelativeOrAbsolute));
