@@ -218,11 +218,8 @@ namespace System.Data.Linq
 
         private static string SqlType(Type type)
         {
-            if (type == typeof(int) || type == typeof(long) || type == typeof(bool))
-                return "INTEGER";
-            if (type == typeof(double) || type == typeof(float) || type == typeof(decimal))
-                return "REAL";
-            return "TEXT";
+            // The model holds ints and dates; SQLite keeps dates as text.
+            return type == typeof(int) ? "INTEGER" : "TEXT";
         }
     }
 }

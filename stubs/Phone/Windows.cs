@@ -75,7 +75,7 @@ namespace System.Windows
 
     public class FrameworkElement : UIElement
     {
-        // Names registered by LoadComponent on the element it was loaded onto.
+        // Names that LoadComponent registered on the element it loaded the XAML onto.
         internal readonly Dictionary<string, object> Names = new Dictionary<string, object>();
 
         public FrameworkElement()
@@ -97,13 +97,9 @@ namespace System.Windows
 
         public object FindName(string name)
         {
-            for (FrameworkElement scope = this; scope != null; scope = scope.Parent as FrameworkElement)
-            {
-                object found;
-                if (scope.Names.TryGetValue(name, out found))
-                    return found;
-            }
-            return null;
+            object found;
+            Names.TryGetValue(name, out found);
+            return found;
         }
 
         internal void RaiseLoaded()
