@@ -46,13 +46,14 @@ namespace CatchEggs.Tests
         public void GameOverOffersToSaveThenToTryAgainOrGoBack()
         {
             StoreResults(5);
-            SaveGame(7, 1, PlayerState.NotSet, new Egg { Type = EggType.TopLeft, State = EggState.Broken });
+            SaveGame(30, 1, PlayerState.NotSet, new Egg { Type = EggType.TopLeft, State = EggState.Broken });
             Answer("ok", "ok", "ok");
 
             Run("tap btnStart", "tap btnResume");
 
-            Assert.Contains("New high score! You have 7 points.", Output.ToString());
-            Assert.Equal(new[] { 7, 5 }, new StatisticsRepository().DB.Statistics.Select(stat => stat.Points).OrderByDescending(p => p));
+            Assert.Contains("New high score! You have 30 points.", Output.ToString());
+            Assert.Equal(new[] { 30, 5 }, new StatisticsRepository().DB.Statistics.Select(stat => stat.Points).OrderByDescending(p => p));
+            Assert.Equal(2, new StatisticsRepository().DB.Statistics.First(stat => stat.Points == 30).Level);
             Assert.IsType<GamePage>(Program.Page);
             Assert.Equal(TimeSpan.FromMilliseconds(520), DispatcherTimer.Running.Single().Interval);
 

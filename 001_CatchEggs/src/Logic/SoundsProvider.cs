@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using CatchEggs.Model;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework;
@@ -17,9 +18,12 @@ namespace CatchEggs.Logic
         public SoundsProvider()
         {
             sounds = new Dictionary<SoundType, SoundEffect>();
-            sounds.Add(SoundType.Missed, SoundEffect.FromStream(TitleContainer.OpenStream("Sounds/missed.wav")));
-            sounds.Add(SoundType.Change, SoundEffect.FromStream(TitleContainer.OpenStream("Sounds/change.wav")));
-            sounds.Add(SoundType.Collected, SoundEffect.FromStream(TitleContainer.OpenStream("Sounds/collected.wav")));
+            using (Stream missed = TitleContainer.OpenStream("Sounds/missed.wav"))
+                sounds.Add(SoundType.Missed, SoundEffect.FromStream(missed));
+            using (Stream change = TitleContainer.OpenStream("Sounds/change.wav"))
+                sounds.Add(SoundType.Change, SoundEffect.FromStream(change));
+            using (Stream collected = TitleContainer.OpenStream("Sounds/collected.wav"))
+                sounds.Add(SoundType.Collected, SoundEffect.FromStream(collected));
             soundEnabled = new SettingsProvider().SoundEnabled;
         }
 

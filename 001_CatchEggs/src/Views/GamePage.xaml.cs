@@ -149,7 +149,7 @@ namespace CatchEggs.Views
                 {
                     Points = _gameMaster.GameState.Points,
                     StatisticsDate = DateTime.Now,
-                    Level = 1
+                    Level = _gameMaster.GameState.Level
                 };
                 Table<StatisticsEntry> t = statRep.DB.Statistics;
                 t.InsertOnSubmit(s);
