@@ -168,7 +168,7 @@ namespace CatchEggs.Views
             }
 
             // Points are padded to four digits, for example 7 shows as 0007.
-            textBlock1.Text = _gameMaster.GameState.Points.ToString("0000");
+            tbxPoints.Text = _gameMaster.GameState.Points.ToString("0000");
             tbxLives.Text = _gameMaster.GameState.Lives.ToString();
             // Level can change during a tick, so the interval is refreshed here to speed up play.
             gameTimer.Interval = GameTimerIntervalProvider.GetTimespan(_gameMaster.GameState.Level);

@@ -30,7 +30,7 @@ namespace CatchEggs.Tests
 
             Run("wait 500");
             string screen = Program.Screen();
-            Assert.Contains("textBlock1: 0025", screen);
+            Assert.Contains("tbxPoints: 0025", screen);
             Assert.Contains("eggBroken.png 48x48 margin 0,380,140,0 Right Top", screen);
             Assert.Contains("tbxLives: 3", screen);
             Assert.Contains("timer: 480 ms", screen);
@@ -81,7 +81,7 @@ namespace CatchEggs.Tests
             Answer("ok");
             Run("tap btnStart");
             string screen = Program.Screen();
-            Assert.Contains("textBlock1: 0100", screen);
+            Assert.Contains("tbxPoints: 0100", screen);
             Assert.Contains("imgPlayer: topLeft.png", screen);
             Assert.Contains("btnResume: Resume", screen);
             Assert.Empty(DispatcherTimer.Running);
@@ -93,7 +93,7 @@ namespace CatchEggs.Tests
             Run("back");
             Answer("cancel");
             Run("tap btnStart");
-            Assert.Equal("0000", Find<TextBlock>("textBlock1").Text);
+            Assert.Equal("0000", Find<TextBlock>("tbxPoints").Text);
             Assert.Equal(TimeSpan.FromMilliseconds(520), DispatcherTimer.Running.Single().Interval);
         }
 
@@ -103,7 +103,7 @@ namespace CatchEggs.Tests
             SaveGame(249, 3, PlayerState.TopLeft, new Egg { Type = EggType.TopLeft, State = EggState.Four });
             Answer("ok", "ok");
             Run("tap btnStart", "tap btnResume");
-            Assert.Contains("textBlock1: 0250", Program.Screen());
+            Assert.Contains("tbxPoints: 0250", Program.Screen());
             Assert.DoesNotContain("[Trial version]", Output.ToString());
 
             Run("wait 320");
