@@ -24,8 +24,7 @@ namespace CatchEggs
 
         public static FrameworkElement GetVisualParent(this FrameworkElement node)
         {
-            DependencyObject parent = VisualTreeHelper.GetParent(node);
-            return parent as FrameworkElement;
+            return VisualTreeHelper.GetParent(node) as FrameworkElement;
         }
     }
 }

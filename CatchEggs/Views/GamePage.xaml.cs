@@ -9,7 +9,6 @@ using CatchEggs.Logic;
 using System.Windows.Threading;
 using CatchEggsClassicModel;
 using CatchEggsClassicModel.Tables;
-using System.Data.Linq;
 
 namespace CatchEggs.Views
 {
@@ -151,8 +150,7 @@ namespace CatchEggs.Views
                     StatisticsDate = DateTime.Now,
                     Level = _gameMaster.GameState.Level
                 };
-                Table<StatisticsEntry> t = statRep.DB.Statistics;
-                t.InsertOnSubmit(s);
+                statRep.DB.Statistics.InsertOnSubmit(s);
                 statRep.DB.SubmitChanges();
             }
         }
