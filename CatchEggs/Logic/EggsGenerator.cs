@@ -12,7 +12,7 @@ namespace CatchEggs.Logic
         /// <summary>
         /// The seed is a product of clock fields and is 0 whenever the millisecond or second is 0.
         /// </summary>
-        private Random r = new Random((DateTime.Now.Millisecond * DateTime.Now.Second));
+        private Random random = new Random((DateTime.Now.Millisecond * DateTime.Now.Second));
 
         public IList<Egg> Generate(int currentItems, int level)
         {
@@ -20,7 +20,7 @@ namespace CatchEggs.Logic
 
             // With no eggs on screen an egg is always tried, so the board never stays empty;
             // otherwise there is a 50% chance.
-            if (r.NextDouble() > 0.5 || currentItems == 0)
+            if (random.NextDouble() > 0.5 || currentItems == 0)
             {
                 var maxItems = GetMaxItems(currentItems, level);
 
@@ -39,7 +39,7 @@ namespace CatchEggs.Logic
 
         private EggType GenerateType()
         {
-            var val = r.NextDouble();
+            var val = random.NextDouble();
 
             if (val < 0.25)
                 return EggType.TopRight;
